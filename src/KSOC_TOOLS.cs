@@ -1446,8 +1446,10 @@ namespace KSOC_USB_Tools
             {
                 if (chipType == KSOC_Chip_Type.K60168A_WITH_BL || chipType == KSOC_Chip_Type.K60168A_WITH_NEW_BL)
                 {
-                    // CustomText is set here from the worker thread without Invoke.
-                    this.progressBar1.CustomText = "Checking/Comparing Bootloader ...";
+                    this.Invoke(new MethodInvoker(() =>
+                    {
+                        this.progressBar1.CustomText = "Checking/Comparing Bootloader ...";
+                    }));
                     bool ret = isBootloaderEqual();
                     if (!ret)
                     {
@@ -1504,8 +1506,13 @@ namespace KSOC_USB_Tools
                     DialogResult result = MessageBox.Show("ERROR @ filesize or user_table_size !!!\r\nDo you want to continue updating ?", "Notification", MessageBoxButtons.YesNo, MessageBoxIcon.Error);
                     if (result == DialogResult.No)
                     {
-                        // Returning here leaves the buttons disabled and m_ReconnectEnabled false,
-                        // because the disable step above has already run.
+                        this.Invoke(new MethodInvoker(() =>
+                        {
+                            this.BtnProgramming.Enabled = true;
+                            this.BtnLoadFwFile.Enabled = true;
+                            this.progressBar1.Visible = false;
+                            m_ReconnectEnabled = true;
+                        }));
                         return;
                     }
                 }
@@ -1733,13 +1740,11 @@ namespace KSOC_USB_Tools
                         break;
                     }
 
-                    // The log shows offset + i, a byte offset plus a word index, so it is not the
-                    // exact byte address of the mismatching word.
                     for (int i = 0; i < (program_align / 4); i++)
                     {
                         if (pData[i] != rData[i])
                         {
-                            CodeHelp.OutputLogMsg(String.Format("Compare DWORD:0x{0:X08} fail  write:0x{1:X08} read:0x{2:X08} ", offset + i, pData[i], rData[i]));
+                            CodeHelp.OutputLogMsg(String.Format("Compare DWORD:0x{0:X08} fail  write:0x{1:X08} read:0x{2:X08} ", offset + i * 4, pData[i], rData[i]));
                             ret_status = KKT_Class_State.KKT_CLASS_CUSTOM_UART_RSP_DATA_NOT_MATCH;
                             break;
                         }
@@ -2035,7 +2040,7 @@ namespace KSOC_USB_Tools
                     {
                         if (pData[i] != rData[i])
                         {
-                            CodeHelp.OutputLogMsg(String.Format("[isBootloaderEqual] Compare DWORD:0x{0:X08} fail  file:0x{1:X08} read:0x{2:X08} ", offset + i, pData[i], rData[i]));
+                            CodeHelp.OutputLogMsg(String.Format("[isBootloaderEqual] Compare DWORD:0x{0:X08} fail  file:0x{1:X08} read:0x{2:X08} ", offset + i * 4, pData[i], rData[i]));
                             ret_status = KKT_Class_State.KKT_CLASS_CUSTOM_UART_RSP_DATA_NOT_MATCH; /* treat as verify fail */
                             break;
                         }
@@ -2510,9 +2515,8 @@ namespace KSOC_USB_Tools
                 return;
             }
 
-            // "hh" is the 12-hour clock with no AM/PM marker, so two dumps 12 hours apart within
-            // the same day and second would get the same name. The file is opened in Append mode.
-            string filename = String.Format("K60SOC_M0_{0:yyyyMMdd_hhmmss.fff}.bin", DateTime.Now);
+            // The file is opened in Append mode.
+            string filename = String.Format("K60SOC_M0_{0:yyyyMMdd_HHmmss.fff}.bin", DateTime.Now);
             string targetFilePath = Path.Combine(dumpFlashFolder, filename);
 
             uint[] read_data = new uint[read_align / 4];
