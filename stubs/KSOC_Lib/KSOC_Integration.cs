@@ -72,12 +72,11 @@ namespace KSOC_Lib
         }
 
         /// <summary>
-        /// Answers a query from board.ini: it fails while not connected or when the key is missing
-        /// or empty.
+        /// Answers a query from the connected board's settings: it fails while not connected or when
+        /// the key is missing or empty.
         /// </summary>
-        private KKT_Class_State Query(string key, ref string value)
+        private KKT_Class_State Query(Dictionary<string, string> settings, string key, ref string value)
         {
-            Dictionary<string, string> settings = ConnectedBoard();
             if (settings == null || Setting(settings, key) == "")
             {
                 return Status(false);
@@ -133,17 +132,17 @@ namespace KSOC_Lib
 
         public KKT_Class_State GetChipID(ref string chipID)
         {
-            return Query("ChipID", ref chipID);
+            return Query(ConnectedBoard(), "ChipID", ref chipID);
         }
 
         public KKT_Class_State GetFWVersion(ref string version)
         {
-            return Query("FWVersion", ref version);
+            return Query(ConnectedBoard(), "FWVersion", ref version);
         }
 
         public KKT_Class_State GetAIWeightVer(ref string version, string chipIDPrefix)
         {
-            return Query("AIWeightVersion", ref version);
+            return Query(ConnectedBoard(), "AIWeightVersion", ref version);
         }
 
         /// <summary>
@@ -156,7 +155,7 @@ namespace KSOC_Lib
             {
                 return Status(false);
             }
-            return Query("FWVersion", ref version);
+            return Query(settings, "FWVersion", ref version);
         }
 
         /// <summary>
@@ -197,10 +196,10 @@ namespace KSOC_Lib
             if (Setting(settings, "SupportROM") == "1" && IsErased(FIRMWARE_ADDRESS))
             {
                 type = VersionType.VERSION_BOOTLOADER;
-                return Query("BootloaderVersion", ref version);
+                return Query(settings, "BootloaderVersion", ref version);
             }
             type = VersionType.VERSION_FW;
-            return Query("FWVersion", ref version);
+            return Query(settings, "FWVersion", ref version);
         }
 
         public KKT_Class_State Flash_Erase_Cmd(uint address, int size)
