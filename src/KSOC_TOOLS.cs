@@ -1090,6 +1090,18 @@ namespace KSOC_USB_Tools
                 m_t2 = null;
             }
 
+            if (m_t1 != null)
+            {
+                m_t1.Abort();
+                m_t1 = null;
+            }
+
+            if (m_t3 != null)
+            {
+                m_t3.Abort();
+                m_t3 = null;
+            }
+
             ksocIntegration.CloseUsbDevice();
         }
 
@@ -1558,6 +1570,13 @@ namespace KSOC_USB_Tools
                 {
                     DialogResult result = MessageBox.Show("ERROR @ RunFWUpdate =>  chipType != K60168A_WITH_BL or K60168A_WITH_NEW_BL!!!", "Notification", MessageBoxButtons.OK, MessageBoxIcon.Error);
                     add_log_string("ERROR @ RunFWUpdate: chipType = " + chipType);
+                    this.Invoke(new MethodInvoker(() =>
+                    {
+                        this.BtnProgramming.Enabled = true;
+                        this.BtnLoadFwFile.Enabled = true;
+                        this.progressBar1.Visible = false;
+                        m_ReconnectEnabled = true;
+                    }));
                     return;
                 }
             }
@@ -1598,14 +1617,16 @@ namespace KSOC_USB_Tools
                 {
                     Console.WriteLine("RunFlashErase: start @ {0}", 0x8000);
                     // Erasing the single 32 KB block at 0x8000 resets the new bootloader's
-                    // erase-ROM flags. Its status is overwritten by the next erase, so only the
-                    // second result is checked.
+                    // erase-ROM flags. The next erase runs only when this one succeeds.
                     ret_status = RunFlashErase(0x8000, 0x8000, 0x8000);  //reset bootloader's erase_rom_flags
 
         
 
                         Console.WriteLine("RunFlashErase: {0}", offset);
-                    ret_status = RunFlashErase(offset, erase_size, erase_align);
+                    if (ret_status == KKT_Class_State.KKT_CLASS_OK)
+                    {
+                        ret_status = RunFlashErase(offset, erase_size, erase_align);
+                    }
 
                     // Programming then starts at 0x8000, so the write loop below covers
                     // 0x8000–0xFFFF as well as the region erased above. It relies on the block at
@@ -1629,6 +1650,8 @@ namespace KSOC_USB_Tools
                 {
                     this.BtnProgramming.Enabled = true;
                     this.progressBar1.CustomText = "Erase Fail";
+                    BtnLoadFwFile.Enabled = true;
+                    m_ReconnectEnabled = true;
                     add_log_string("Erase Fail !");
                 }));
                 return;
@@ -1723,6 +1746,13 @@ namespace KSOC_USB_Tools
                         {
                             DialogResult result = MessageBox.Show("ERROR#2 @ RunFWUpdate =>  chipType != K60168A_WITH_BL or K60168A_WITH_NEW_BL!!!", "Notification", MessageBoxButtons.OK, MessageBoxIcon.Error);
                             add_log_string("ERROR#2 @ RunFWUpdate: chipType = " + chipType);
+                            this.Invoke(new MethodInvoker(() =>
+                            {
+                                this.BtnProgramming.Enabled = true;
+                                this.BtnLoadFwFile.Enabled = true;
+                                this.progressBar1.Visible = false;
+                                m_ReconnectEnabled = true;
+                            }));
                             return;
                         }
                     }
@@ -2114,8 +2144,8 @@ namespace KSOC_USB_Tools
                 KKT_Class_State ret;
 
                 // Erases from 0 with the user-table address (384 KB) as the size argument, then
-                // writes the first 4 KB of a file with a fixed name. The outer loop repeats until
-                // one of these calls fails.
+                // writes the first 4 KB of a file with a fixed name. The loop runs once and leaves
+                // early when one of these calls fails.
                 ret = ksocIntegration.Flash_Erase_Cmd(0, USER_TABLE_ADDRESS);
 
                 if (ret != KSOC_Lib.KKT_Class_State.KKT_CLASS_OK)
@@ -2155,6 +2185,7 @@ namespace KSOC_USB_Tools
                     fs.Close();
 
                 }
+                break;
             }
 
 
@@ -2419,12 +2450,15 @@ namespace KSOC_USB_Tools
             DateTime TimeStart = DateTime.Now;
 
             Console.WriteLine("RunFlashErase: start @ {0}", ALTER_ADDR_OF_BOOTLODER_WITH_NEW_FW);
-            // This status is overwritten by the erase below, so only the second erase decides
-            // between "Erase Fail" and "Done".
+            // The erase below runs only when this one succeeds, so either failure ends in
+            // "Erase Fail".
             ret_status = RunFlashErase(ALTER_ADDR_OF_BOOTLODER_WITH_NEW_FW, ALTER_ADDR_OF_BOOTLODER_WITH_NEW_FW, ALTER_ADDR_OF_BOOTLODER_WITH_NEW_FW);  //reset bootloader's erase_rom_flags
 
             Console.WriteLine("RunFlashErase: {0}", offset);
-            ret_status = RunFlashErase(offset, erase_size, erase_align);
+            if (ret_status == KKT_Class_State.KKT_CLASS_OK)
+            {
+                ret_status = RunFlashErase(offset, erase_size, erase_align);
+            }
 
             offset = ALTER_ADDR_OF_BOOTLODER_WITH_NEW_FW;
 
@@ -2435,8 +2469,11 @@ namespace KSOC_USB_Tools
                 /* Erase failure */
                 this.Invoke(new MethodInvoker(() =>
                 {
+                    this.BtnEraseExrom.Enabled = true;
                     this.BtnProgramming.Enabled = true;
                     this.progressBar1.CustomText = "Erase Fail";
+                    BtnLoadFwFile.Enabled = true;
+                    m_ReconnectEnabled = true;
                     add_log_string("Erase Fail !");
                 }));
                 return;

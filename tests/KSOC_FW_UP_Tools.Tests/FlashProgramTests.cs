@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Windows.Forms;
 using Xunit;
 
 namespace KSOC_FW_UP_Tools.Tests
@@ -201,6 +202,42 @@ namespace KSOC_FW_UP_Tools.Tests
                 Assert.True(window.Enabled("BtnProgramming"));
                 byte[] erased = window.Flash;
                 AssertFilled(erased, 0, TestWindow.FlashSize, 0xFF);
+            }
+        }
+
+        [Fact]
+        public void EraseFlashOnly_ErasesAndWritesTheFixedFileOnceAndReturns()
+        {
+            byte[] file = TestWindow.Random(4096, 10);
+            File.WriteAllBytes("KKT_SOC_20200731_200231.bin", file);
+            try
+            {
+                using (TestWindow window = new TestWindow(K60168B, TestWindow.Filled(TestWindow.FlashSize, 0x00)))
+                {
+                    window.WaitForTexts("K60168B|FW_NEW", "label8", "label_fw_ver");
+                    // The button is hidden; shown, it is pressed as a user would.
+                    Button button = (Button)window.Find("BtnEraseFlashOnly");
+                    IAsyncResult click = window.Form.BeginInvoke(new MethodInvoker(() =>
+                    {
+                        button.Visible = true;
+                        button.PerformClick();
+                    }));
+                    bool returned = click.AsyncWaitHandle.WaitOne(10000);
+                    if (!returned)
+                    {
+                        File.Delete(window.BoardIni); // unplugging ends the erase loop
+                    }
+                    Assert.True(returned, "the click did not return");
+
+                    byte[] flash = window.Flash;
+                    Assert.Equal(file, Range(flash, 0, 4096));
+                    AssertFilled(flash, 4096, 0x60000, 0xFF);
+                    AssertFilled(flash, 0x60000, TestWindow.FlashSize, 0x00);
+                }
+            }
+            finally
+            {
+                File.Delete("KKT_SOC_20200731_200231.bin");
             }
         }
     }
