@@ -72,9 +72,9 @@ namespace KSOC_USB_Tools
         private int kkt_log_img_cnt = 0;
 
         Thread m_ConnectThread;
-        Thread m_t1;
-        Thread m_t2;
-        Thread m_t3;
+        Thread m_UpdateThread;
+        Thread m_DumpFlashThread;
+        Thread m_EraseExROMThread;
 
         /************************************************
         * Chartting page usage.
@@ -700,18 +700,18 @@ namespace KSOC_USB_Tools
                         m_ConnectThread = null;
                     }
 
-                    // m_t1 is the firmware-update thread and m_t3 is the ExROM-erase thread. Both
-                    // are aborted when the board is unplugged.
-                    if (m_t1 != null)
+                    // The firmware-update and ExROM-erase threads are aborted when the board is
+                    // unplugged.
+                    if (m_UpdateThread != null)
                     {
-                        m_t1.Abort();
-                        m_t1 = null;
+                        m_UpdateThread.Abort();
+                        m_UpdateThread = null;
                     }
 
-                    if (m_t3 != null)
+                    if (m_EraseExROMThread != null)
                     {
-                        m_t3.Abort();
-                        m_t3 = null;
+                        m_EraseExROMThread.Abort();
+                        m_EraseExROMThread = null;
                     }
 
                     this.Invoke(new MethodInvoker(() =>
@@ -1084,22 +1084,22 @@ namespace KSOC_USB_Tools
             // new thread. The Abort here assumes a detection thread has been created.
             m_ConnectThread.Abort();
 
-            if (m_t2 != null)
+            if (m_DumpFlashThread != null)
             {
-                m_t2.Abort();
-                m_t2 = null;
+                m_DumpFlashThread.Abort();
+                m_DumpFlashThread = null;
             }
 
-            if (m_t1 != null)
+            if (m_UpdateThread != null)
             {
-                m_t1.Abort();
-                m_t1 = null;
+                m_UpdateThread.Abort();
+                m_UpdateThread = null;
             }
 
-            if (m_t3 != null)
+            if (m_EraseExROMThread != null)
             {
-                m_t3.Abort();
-                m_t3 = null;
+                m_EraseExROMThread.Abort();
+                m_EraseExROMThread = null;
             }
 
             ksocIntegration.CloseUsbDevice();
@@ -1432,7 +1432,7 @@ namespace KSOC_USB_Tools
 
 
         /// <summary>
-        /// Runs the erase, program and verify sequence on thread m_t1. The full-flash path erases
+        /// Runs the erase, program and verify sequence on m_UpdateThread. The full-flash path erases
         /// from address 0. The bootloader-keeping path, available only on K60168A variants, first
         /// checks that the image's bootloader matches the one in flash, then erases and writes past
         /// it. Every 1 KB block is read back and compared as it is written.
@@ -2002,8 +2002,8 @@ namespace KSOC_USB_Tools
             }
 
             m_IsUpdateAllFlash = checkBoxUpdateAllFlash.Checked;
-            m_t1 = new Thread(RunFWUpdate);
-            m_t1.Start();
+            m_UpdateThread = new Thread(RunFWUpdate);
+            m_UpdateThread.Start();
         }
 
         /// <summary>
@@ -2319,14 +2319,14 @@ namespace KSOC_USB_Tools
             }
 
             // Aborts any dump already running, so that only one dump writes at a time.
-            if (m_t2 != null)
+            if (m_DumpFlashThread != null)
             {
-                m_t2.Abort();
-                m_t2 = null;
+                m_DumpFlashThread.Abort();
+                m_DumpFlashThread = null;
             }
 
-            m_t2 = new Thread(DumpFlash);
-            m_t2.Start();
+            m_DumpFlashThread = new Thread(DumpFlash);
+            m_DumpFlashThread.Start();
         }
 
         private void checkBoxUpdateAllFlash_CheckedChanged(object sender, EventArgs e)
@@ -2500,8 +2500,8 @@ namespace KSOC_USB_Tools
                 return;
             }
 
-            m_t3 = new Thread(RunEraseExROM);
-            m_t3.Start();
+            m_EraseExROMThread = new Thread(RunEraseExROM);
+            m_EraseExROMThread.Start();
         }
 
         /// <summary>
