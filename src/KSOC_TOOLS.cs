@@ -1156,7 +1156,7 @@ namespace KSOC_USB_Tools
             byte[] data = new byte[count];
             byte size = 0;
             byte[] pkg = null;
-            bool isCorrect = false;
+            bool isMismatched = false;
             bool isMatched = false;
             Random rnd = new Random(Guid.NewGuid().GetHashCode());
 
@@ -1178,20 +1178,17 @@ namespace KSOC_USB_Tools
                     // The length check guards the byte loop below, which indexes pkg up to count.
                     if (status == KKT_Class_State.KKT_CLASS_OK && data.Length == pkg.Length)
                     {
-                        isCorrect = false;
+                        isMismatched = false;
                         for (int j = 0; j < count; j++)
                         {
                             if (data[j] != pkg[j])
                             {
-                                // Despite its name, isCorrect is set to true on the first
-                                // mismatching byte. The round trip counts as matched only when
-                                // isCorrect stays false.
-                                isCorrect = true;
+                                isMismatched = true;
                                 break;
                             }
                         }
 
-                        if (!isCorrect)
+                        if (!isMismatched)
                         {
                             isMatched = true;
                         }
