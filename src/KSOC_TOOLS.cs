@@ -92,7 +92,7 @@ namespace KSOC_USB_Tools
             public short[] ch2;
         }
 
-        private FrameData test_count;
+        private FrameData prevFrameData;
         private FrameData frameData;
 
         private string drawingAdcChartStartStr = "Drawing Mass Chart Start";
@@ -907,7 +907,7 @@ namespace KSOC_USB_Tools
         /*
          * Timer update while the chartting function activated.
          */
-        void chartting_processThread(object sender, EventArgs e)
+        void charttingUpdateTimer_Tick(object sender, EventArgs e)
         {
             while (true)
             {
@@ -922,11 +922,11 @@ namespace KSOC_USB_Tools
                 realtimeChartForm.setData(frameData.ch1, frameData.ch2);
                 // These per-tick frame-count deltas are computed against the previous frame but
                 // are not used anywhere.
-                int one_ch1_frame_advance_count = frameData.ch1_frameCount - test_count.ch1_frameCount;
-                int one_ch2_frame_advance_count = frameData.ch2_frameCount - test_count.ch2_frameCount;
+                int one_ch1_frame_advance_count = frameData.ch1_frameCount - prevFrameData.ch1_frameCount;
+                int one_ch2_frame_advance_count = frameData.ch2_frameCount - prevFrameData.ch2_frameCount;
 
-                test_count.ch1_frameCount = frameData.ch1_frameCount;
-                test_count.ch2_frameCount = frameData.ch2_frameCount;
+                prevFrameData.ch1_frameCount = frameData.ch1_frameCount;
+                prevFrameData.ch2_frameCount = frameData.ch2_frameCount;
 
             }
         }
@@ -948,7 +948,7 @@ namespace KSOC_USB_Tools
                 realtimeChartForm.Show();
 
                 charttingUpdateTimer = new System.Windows.Forms.Timer();
-                charttingUpdateTimer.Tick += new EventHandler(chartting_processThread);
+                charttingUpdateTimer.Tick += new EventHandler(charttingUpdateTimer_Tick);
                 // A Windows Forms timer, so the Tick handler runs on the UI thread.
                 charttingUpdateTimer.Interval = 10; /* mass data fetch interval - 10 (ms) */
                 charttingUpdateTimer.Start();
@@ -1593,7 +1593,7 @@ namespace KSOC_USB_Tools
                 add_log_string("Erasing...");
             }));
 
-            DateTime sosStartTime = DateTime.Now;
+            DateTime updateStartTime = DateTime.Now;
             if (m_IsUpdateAllFlash)
             {
                 // On the A variants with a bootloader, the bootloader's erase-ROM flags are set
@@ -1806,7 +1806,7 @@ namespace KSOC_USB_Tools
 
             if (ret_status == KKT_Class_State.KKT_CLASS_OK)
             {
-                int update_time_sec = (int)DateTime.Now.Subtract(sosStartTime).TotalSeconds;
+                int update_time_sec = (int)DateTime.Now.Subtract(updateStartTime).TotalSeconds;
                 this.Invoke(new MethodInvoker(() =>
                 {
                     this.BtnProgramming.Enabled = true;
