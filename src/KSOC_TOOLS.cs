@@ -2098,7 +2098,7 @@ namespace KSOC_USB_Tools
             return retval;
         }
 
-        private void botton6_action()
+        private void BtnDumpFlash_action()
         {
             this.Invoke(new MethodInvoker(() =>
             {
@@ -2124,7 +2124,7 @@ namespace KSOC_USB_Tools
             }));
         }
 
-        private void button6_Click(object sender, EventArgs e)
+        private void BtnDumpFlash_Click(object sender, EventArgs e)
         {
             dump_image(0);
         }

@@ -152,7 +152,7 @@ namespace KSOC_USB_Tools
             this.BtnDumpFlash.Text = "Dump Flash to File";
             this.BtnDumpFlash.UseVisualStyleBackColor = true;
             this.BtnDumpFlash.Visible = false;
-            this.BtnDumpFlash.Click += new System.EventHandler(this.button6_Click);
+            this.BtnDumpFlash.Click += new System.EventHandler(this.BtnDumpFlash_Click);
             // 
             // msg_rtb
             // 
