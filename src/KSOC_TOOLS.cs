@@ -135,8 +135,6 @@ namespace KSOC_USB_Tools
         {
             string version = "";
             KKT_Class_State ret = (KKT_Class_State)(0x17);
-            uint[] reg_data = { 0, 0 };
-            int[] real_length = { 0, 0, 0, 0, 0, 0 };
             KSOC_Integration.VersionType versionType = (KSOC_Integration.VersionType)(-1);
             int connect_retry = 0;
 
@@ -503,7 +501,7 @@ namespace KSOC_USB_Tools
                                 // or NONE. In that case ret still holds the OK result from
                                 // GetVersion, so the label below prints the leftover version
                                 // string.
-                                DialogResult result5 = MessageBox.Show("ERROR @  Get AI Weight Version  !!!", "Notification", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                                MessageBox.Show("ERROR @  Get AI Weight Version  !!!", "Notification", MessageBoxButtons.OK, MessageBoxIcon.Error);
                             }
 
                             Console.WriteLine("GetAIWeightVer: {0}", ret);
@@ -680,9 +678,6 @@ namespace KSOC_USB_Tools
         /* for USB devices connected / disconnected notification  */
         private void onDevNotify(object sender, DeviceNotifyEventArgs e)
         {
-            UInt32[] reg_data = { 0, 0 };
-            int[] real_length = { 0, 0, 0, 0 };
-
             if (e.EventType == EventType.DeviceRemoveComplete)
             {
                 if ((e.Device != null) && ((e.Device.IdVendor == 0x0416 && e.Device.IdProduct == 0xDC02) || (e.Device.IdVendor == 0x04B4 && e.Device.IdProduct == 0x000A) || (e.Device.IdVendor == 0x152D && e.Device.IdProduct == 0x0581)))
@@ -817,7 +812,7 @@ namespace KSOC_USB_Tools
         private void aboutToolStripMenuItem_Click(object sender, EventArgs e)
         {
             AboutBox1 aboutBox1 = new AboutBox1();
-            DialogResult rtn = aboutBox1.ShowDialog();
+            aboutBox1.ShowDialog();
         }
 
 
@@ -870,7 +865,6 @@ namespace KSOC_USB_Tools
 
             uint read_address = 0;
             UInt16 read_rfic_reg = 0;
-            byte[] read_regs = null;
 
             if (uint.TryParse(rfic_reg_address_tb.Text, NumberStyles.HexNumber, null, out read_address))
             {
@@ -893,8 +887,8 @@ namespace KSOC_USB_Tools
                     // The 16-bit register address goes in the high half and the low 16 bits of the
                     // value go in the low half. Example: address 0x12 with value 0x3456 gives
                     // 0x00123456.
-                    uint write_reg = (uint)((read_address << 16) + (0xFFFF & write_reg_value));
-                    ret = ksocIntegration.RFIC_Cmd_Write((UInt32)write_reg);
+                    uint write_reg = (read_address << 16) + (0xFFFF & write_reg_value);
+                    ret = ksocIntegration.RFIC_Cmd_Write(write_reg);
                 }
             }
         }
@@ -1031,7 +1025,6 @@ namespace KSOC_USB_Tools
         {
             KKT_Class_State ret;
             string id_msg = "";
-            int index = 0;
             ret = ksocIntegration.MassDataBuffer_Get(ref frameData.ch1_frameCount, ref frameData.ch1, ref frameData.ch2_frameCount, ref frameData.ch2);
 
             if (ret == KKT_Class_State.KKT_CLASS_OK)
@@ -1042,7 +1035,6 @@ namespace KSOC_USB_Tools
             if (ret == KKT_Class_State.KKT_CLASS_OK)
             {
                 id_msg = " CH1 : ";
-                index = 0;
                 foreach (short entry in frameData.ch1)
                 {
                     UInt16 entry_uInt16 = (ushort)(entry);
@@ -1050,7 +1042,6 @@ namespace KSOC_USB_Tools
                 }
 
                 id_msg = " CH2 : ";
-                index = 0;
                 foreach (short entry in frameData.ch2)
                 {
                     UInt16 entry_uInt16 = (ushort)(entry);
@@ -1229,8 +1220,7 @@ namespace KSOC_USB_Tools
             Console.WriteLine("filename is {0}\n", filename);
             Console.WriteLine("filesize is {0}\n", filesize);
 
-            int length = theDialog.FileName.Length;
-            if (length > 0)
+            if (theDialog.FileName.Length > 0)
             {
                 label_file_name.Text = Path.GetFileName(filename) + " ( " + filesize.ToString() + " bytes )";
             }
@@ -1255,7 +1245,6 @@ namespace KSOC_USB_Tools
         /// </summary>
         void dump_image(int type)
         {
-            int read_addr = 0;
             int read_size = 0;
 
             int offset = 0;
@@ -1274,7 +1263,6 @@ namespace KSOC_USB_Tools
             }
             else if (type == 1)
             {
-                read_addr = 0;
                 read_size = 384 * 1024;
                 filename = "K60SOC_M0.bin";
             }
@@ -1329,7 +1317,6 @@ namespace KSOC_USB_Tools
                     offset = offset + PayloadLenMax;
                     this.Invoke(new MethodInvoker(() =>
                     {
-                        int percentage = (offset / PayloadLenMax);
                         this.progressBar1.PerformStep();
                     }));
 
@@ -1416,7 +1403,7 @@ namespace KSOC_USB_Tools
                 byte[] source = brSource.ReadBytes(filesize);
                 byte[] flash = brFlash.ReadBytes(filesize);
 
-                if (System.Linq.Enumerable.SequenceEqual(source, flash) == false)
+                if (!source.SequenceEqual(flash))
                 {
                     return false;
                 }
@@ -1565,7 +1552,7 @@ namespace KSOC_USB_Tools
                 }
                 else
                 {
-                    DialogResult result = MessageBox.Show("ERROR @ RunFWUpdate =>  chipType != K60168A_WITH_BL or K60168A_WITH_NEW_BL!!!", "Notification", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    MessageBox.Show("ERROR @ RunFWUpdate =>  chipType != K60168A_WITH_BL or K60168A_WITH_NEW_BL!!!", "Notification", MessageBoxButtons.OK, MessageBoxIcon.Error);
                     add_log_string("ERROR @ RunFWUpdate: chipType = " + chipType);
                     this.Invoke(new MethodInvoker(() =>
                     {
@@ -1706,7 +1693,7 @@ namespace KSOC_USB_Tools
 
                     for (int i = 0; i < readByteArray.Length; i += 4)
                     {
-                        pData[(int)(i / 4)] = System.BitConverter.ToUInt32(writeByteArray, i);
+                        pData[i / 4] = System.BitConverter.ToUInt32(writeByteArray, i);
                     }
 
                     if (!m_IsUpdateAllFlash)
@@ -1741,7 +1728,7 @@ namespace KSOC_USB_Tools
                         }
                         else
                         {
-                            DialogResult result = MessageBox.Show("ERROR#2 @ RunFWUpdate =>  chipType != K60168A_WITH_BL or K60168A_WITH_NEW_BL!!!", "Notification", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                            MessageBox.Show("ERROR#2 @ RunFWUpdate =>  chipType != K60168A_WITH_BL or K60168A_WITH_NEW_BL!!!", "Notification", MessageBoxButtons.OK, MessageBoxIcon.Error);
                             add_log_string("ERROR#2 @ RunFWUpdate: chipType = " + chipType);
                             this.Invoke(new MethodInvoker(() =>
                             {
@@ -1895,11 +1882,7 @@ namespace KSOC_USB_Tools
 
         KKT_Class_State RunFlashErase(int offset, int erase_size, int erase_align)
         {
-            KKT_Class_State ret_status = (KKT_Class_State)(0x17);
-
-            ret_status = RunBatchFlashErase(offset, erase_size, erase_align);
-
-            return ret_status;
+            return RunBatchFlashErase(offset, erase_size, erase_align);
         }
 
         /// <summary>
@@ -2011,7 +1994,6 @@ namespace KSOC_USB_Tools
         private Boolean isBootloaderEqual()
         {
             const int program_align = 1024; /* Payload = 256 Int32 = 1024 bytes*/
-            Boolean retval = false;
 
             int bootloader_end_address;
 
@@ -2053,7 +2035,7 @@ namespace KSOC_USB_Tools
 
                     for (int i = 0; i < readByteArray.Length; i += 4)
                     {
-                        pData[(int)(i / 4)] = System.BitConverter.ToUInt32(readByteArray, i);  /* Merge 4 bytes -> 1 DWORD */
+                        pData[i / 4] = System.BitConverter.ToUInt32(readByteArray, i);  /* Merge 4 bytes -> 1 DWORD */
                     }
 
                     ret_status = ksocIntegration.Flash_Read_Reg((uint)offset, program_align / 4, ref rData);
@@ -2086,16 +2068,7 @@ namespace KSOC_USB_Tools
                 fs.Close();
             }
 
-            if (ret_status == KKT_Class_State.KKT_CLASS_OK)
-            {
-                retval = true;
-            }
-            else
-            {
-                retval = false;
-            }
-
-            return retval;
+            return ret_status == KKT_Class_State.KKT_CLASS_OK;
         }
 
         private void BtnDumpFlash_action()
@@ -2161,7 +2134,7 @@ namespace KSOC_USB_Tools
                     System.IO.BinaryReader br = new System.IO.BinaryReader(fs);
                     int remainBytes = (int)fs.Length;
 
-                    Array.Clear(readByteArray, 0, readByteArray.Length); ;
+                    Array.Clear(readByteArray, 0, readByteArray.Length);
 
                     readByteArray = br.ReadBytes(pageSize);
 
@@ -2443,8 +2416,6 @@ namespace KSOC_USB_Tools
                 add_log_string("Erasing " + erase_size.ToString() + " bytes [96KB]  ( 0x8000 ~ 0x1FFFF)");
                 add_log_string("Erasing...");
             }));
-
-            DateTime TimeStart = DateTime.Now;
 
             Console.WriteLine("RunFlashErase: start @ {0}", ALTER_ADDR_OF_BOOTLODER_WITH_NEW_FW);
             // The erase below runs only when this one succeeds, so either failure ends in
