@@ -2146,7 +2146,7 @@ namespace KSOC_USB_Tools
                     }
 
                     remainBytes -= pageSize;
-                    targetAddress = targetAddress + 4096;
+                    targetAddress = targetAddress + pageSize;
 
                     if (ret == KSOC_Lib.KKT_Class_State.KKT_CLASS_OK)
                     {
